@@ -154,7 +154,7 @@ public class GameData : MonoBehaviour {
 
     public void InitKnapsack() {
         for (int i = 0; i < CharacterNum; i++) {
-            string str = PlayerPrefs.GetString("Chararcter" + CharacterNum, string.Empty);
+            string str = PlayerPrefs.GetString("Chararcter" + i, string.Empty);
             Character character = ParseCharacterSerializeData(str);
             KnapsackList.Add(character);
         }
@@ -219,6 +219,7 @@ public class GameData : MonoBehaviour {
     public Character ParseCharacterSerializeData(string CharacterStr) {
         JsonData myJsonData = JsonMapper.ToObject(CharacterStr);
         Character temp = new Character();
+        temp.ID = (int)myJsonData["ID"];
         temp.Name = (string)myJsonData["Name"];
         temp.MinLifeNum = (int)myJsonData["MinLifeNum"];
         temp.MaxLifeNum = (int)myJsonData["MaxLifeNum"];
@@ -268,6 +269,7 @@ public class GameData : MonoBehaviour {
         myJsonwriter.Write(myCharacter.MaxLightningNum);
         myJsonwriter.WritePropertyName("LightningNum");
         myJsonwriter.Write(myCharacter.LightningNum);
+        myJsonwriter.WriteObjectEnd();
         return myStrBuilder.ToString();
     }
 }
