@@ -52,8 +52,9 @@ public abstract class GameTest : IDisposable
 
     protected void JumpToNextBox()
     {
+        // The jump runs along the axis from the current block to the next; the other axis is snapped.
         Vector3 from = Jump.Instance.Character.transform.position, to = Jump.Instance.NextBox.transform.position;
-        JumpDistance(Math.Abs(to.x - from.x) + Math.Abs(to.z - from.z));
+        JumpDistance(to.x != Jump.Instance.CurrentBox.transform.position.x ? to.x - from.x : to.z - from.z);
     }
 
     public void Dispose() { File.Delete(prefs); }
