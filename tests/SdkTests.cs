@@ -10,17 +10,17 @@ public class SdkTests : GameTest
     {
         Start();
         Assert.Equal("100", Text("Canvas/FreePanel/VideoReward"));
-        Run("call TelnebexAdsHelper.Init", "click VideoButton");
-        Assert.Equal((1100, "1100"), (GameData.CoinNum, Text("Canvas/CoinText")));
+        Run("call TelnebexAdsHelper.Init", "click VideoButton", "click VideoButton");
+        Assert.Equal((1200, "1200"), (GameData.CoinNum, Text("Canvas/CoinText")));
         Run("call TelnebexSdkListener.OnLike rate", "call TelnebexSdkListener.OnLike twitter", "call TelnebexSdkListener.OnOpenUrl more");
-        Assert.Equal(1300, GameData.CoinNum);
+        Assert.Equal(1400, GameData.CoinNum);
         Run("click RateButton");
         Assert.Contains("OpenURL " + TelnebexSdkConsts.GOOGLE_RATE_URL, Host.Log);
         Run("click FreeBackButton", "wait 0.2");
         Assert.Equal(Vector3.zero, Find("FreePanel").transform.localScale);
         Run("click FacebookButton");
         Assert.True(Host.QuitRequested);
-        Assert.Equal(1400, GameData.CoinNum);
+        Assert.Equal(1500, GameData.CoinNum);
     }
 
     [Fact]
@@ -38,10 +38,12 @@ public class SdkTests : GameTest
     public void AdsShowAndScoresAndTheAdsClientReachTheDevice()
     {
         Start();
-        Run("call TelnebexAdsHelper.Init", "call TelnebexSdkFacade.ShowFullAd menu", "call TelnebexSdkFacade.ShowBannerAd 0",
+        Run("call TelnebexAdsHelper.Init", "call TelnebexSdkFacade.ShowFullAd menu", "call TelnebexSdkFacade.ShowFullAd menu",
+            "call TelnebexSdkListener.NativeRequestShowFullAds true", "call TelnebexSdkFacade.ShowBannerAd 0",
             "call TelnebexSdkFacade.HideBannerAd", "call TelnebexSdkFacade.GamePointsChanged 12", "call MobileAdsClient.Initialize app-id");
-        Assert.Equal(new[] { "Ads: interstitial shown and closed", "Ads: banner shown", "Ads: banner hidden", "IOS GamePointsChanged 12" },
-            Host.Log.FindAll(l => l.StartsWith("Ads") || l.StartsWith("IOS")));
+        Assert.Equal(new[] { "Ads: interstitial shown", "Ads: interstitial shown", "Ads: interstitial shown", "Ads: banner shown", "Ads: banner hidden",
+            "IOS GamePointsChanged 12" }, Host.Log.FindAll(l => l.StartsWith("Ads") || l.StartsWith("IOS")));
+        Assert.False(Host.QuitRequested);
         Assert.Contains("Android com.google.android.gms.ads.MobileAds.initialize(null, app-id)", Host.Log);
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in (not the plug-in): no ad network here. Loading makes an
-// ad ready; showing a ready ad is watched and closed at once, and then it must be loaded again.
+// ad ready; a ready ad shown is watched and closes on the next frame, and then it must be loaded again.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -59,8 +59,8 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Debug.Log("Ads: interstitial shown and closed");
-            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            Debug.Log("Ads: interstitial shown");
+            Host.nextFrame.Add(() => { if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty); });
         }
 
         public void Destroy() { loaded = false; }
@@ -103,7 +103,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("Ads: rewarded video watched");
             if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
-            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            Host.nextFrame.Add(() => { if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty); });
         }
 
         // A new run of the game starts with a fresh plug-in.
