@@ -86,7 +86,7 @@ public class Commands
                 case "screen":
                     foreach (KeyValuePair<string, string> entry in Screen()) output.WriteLine("  " + entry.Key + ": " + entry.Value);
                     return;
-                case "inspect": Inspect(w[1]); return;
+                case "inspect": Inspect(string.Join(" ", w.Skip(1))); return;
                 default: output.WriteLine("  unknown command " + w[0]); return;
             }
         }
@@ -184,7 +184,8 @@ public class Commands
         if (go == null) { output.WriteLine("  no object " + name); return; }
         Transform t = go.transform;
         output.WriteLine("  " + Path(go) + " active=" + go.activeSelf + " inHierarchy=" + go.activeInHierarchy + " tag=" + go.tag);
-        output.WriteLine("  position=" + t.position + " local=" + t.localPosition + " scale=" + t.localScale + " euler=" + t.localEulerAngles);
+        output.WriteLine("  position=" + t.position + " local=" + t.localPosition + " scale=" + t.localScale + " euler=" + t.localEulerAngles
+            + (t is RectTransform ? " sizeDelta=" + ((RectTransform)t).sizeDelta : ""));
         foreach (Component c in Host.Components(go).Where(c => !(c is Transform)))
         {
             output.WriteLine("  [" + c.GetType().Name + "]");
@@ -201,6 +202,7 @@ public class Commands
     static string Show(object value)
     {
         if (value == null) return "null";
+        if (value is Material) return Show(((Material)value).mainTexture);
         if (value is UnityEngine.Object) return ((UnityEngine.Object)value).name;
         if (value is string || !(value is IEnumerable)) return value.ToString();
         return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Show)) + "]";
