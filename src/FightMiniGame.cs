@@ -263,8 +263,8 @@ public class FightMiniGame : MonoBehaviour {
         ShowState(false);
     }
     /// <summary>
-    /// Resets result flags and hides both result panels at scale 0 so their scale-up tweens start
-    /// from nothing, then opens on the player's turn.
+    /// Resets result and turn flags and hides both result panels at scale 0 so their scale-up tweens
+    /// start from nothing, then opens on the player's turn with the exit button usable.
     /// </summary>
     public void Show(Character self, Character opponent) {
         mstate = OperatorState.Self;
@@ -280,6 +280,8 @@ public class FightMiniGame : MonoBehaviour {
         this.opponentCharacter = opponent;
         gameObject.SetActive(true);
         selfStruct.isWaitPlayer = true;
+        opponentStruct.isWaitPlayer = false;
+        ExitButton.interactable = true;
         ShowState(false);
     }
     /// <summary>
@@ -491,8 +493,7 @@ public class FightMiniGame : MonoBehaviour {
     void miniGameLost() {
         LostObj.SetActive(true);
         LostObj.transform.DOScale(1, 0.2f);
-        // Quit stops turn handling. The exit button stays disabled until the result panel is
-        // closed.
+        // Quit stops turn handling. The exit button stays disabled until the next duel opens.
         mstate = OperatorState.Quit;
         ResultGet(false);
         showResult = true;
@@ -534,9 +535,9 @@ public class FightMiniGame : MonoBehaviour {
     /// Giving up counts as a normal loss, with the same save.
     /// </summary>
     public void EixtYes() {
-        miniGameLost();
         ExitObj.transform.DOScale(0, 0.1f);
         ExitButton.interactable = true;
+        miniGameLost();
     }
     public void ExitCancel() {
         ExitObj.transform.DOScale(0, 0.1f);

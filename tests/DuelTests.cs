@@ -76,5 +76,26 @@ public class DuelTests : GameTest
         Run("click ExitButton", "click YesButton");
         Assert.True(fight.LostObj.activeSelf);
         Assert.Equal(1000, GameData.CoinNum);
+        Assert.False(fight.ExitButton.interactable);
+        Run("click LostButton", "wait 0.1");
+        Show(Fighter(3, 1, 1, 1), Fighter(3, 1, 1, 1));
+        Assert.True(fight.ExitButton.interactable);
+    }
+
+    [Fact]
+    public void ADuelAfterTheOpponentsWinningHitStillWaitsForTheOpponentsTurn()
+    {
+        StartOwningEmber();
+        Show(Fighter(1, 1, 0, 0), Fighter(3, 0, 0, 1));
+        Run("click iceButton", "wait 2");
+        Assert.True(fight.LostObj.activeSelf);
+        Run("click LostButton", "wait 0.1");
+        Character self = Fighter(3, 1, 1, 1);
+        Show(self, Fighter(3, 0, 0, 1));
+        Run("click iceButton", "wait 0.75");
+        Assert.Equal("Opponent Round", fight.RoundName.text);
+        Assert.False(fight.fireButton.interactable);
+        Run("wait 1.2");
+        Assert.Equal((0, "My Round"), (self.LightningNum, fight.RoundName.text));
     }
 }
