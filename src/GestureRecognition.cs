@@ -43,6 +43,8 @@ public class GestureRecognition : MonoBehaviour {
         if (Application.platform == RuntimePlatform.Android) {
             if (Input.touchCount > 0) {			
                 touch0 = Input.GetTouch(0);		
+                // deltaMove is this frame's movement, so a finger that holds still reports none.
+                deltaMove = Vector2.zero;
                 if (Input.touchCount == 1) {							
 					//第一指触碰（单击事件）
                     if (touch0.phase == TouchPhase.Began) {				
@@ -126,11 +128,15 @@ public class GestureRecognition : MonoBehaviour {
                         }
                     }
 					//结束触碰
-                    else if (isMove || isScale || isEnter) {										
+                    else if (touch0.phase == TouchPhase.Ended || touch1.phase == TouchPhase.Ended) {										
                         isMove = false;
                         isScale = false;
                         isEnter = false;
                         deltaMove = Vector2.zero;
+                    }
+                    // The finger left holds index 0 from the next frame on.
+                    if (touch0.phase == TouchPhase.Ended) {
+                        touch0Pos = touch1.position;
                     }
                 }
             }

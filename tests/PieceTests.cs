@@ -65,10 +65,25 @@ public class PieceTests : GameTest
         GestureRecognition gesture = Component<GestureRecognition>();
         Host.SetTouches(new Touch { position = new Vector2(0, 0), phase = TouchPhase.Began }, new Touch { position = new Vector2(100, 0), phase = TouchPhase.Began });
         game.Frames(1);
+        Assert.True(gesture.isEnter);
         Host.SetTouches(new Touch { position = new Vector2(0, 0), phase = TouchPhase.Moved }, new Touch { position = new Vector2(110, 0), phase = TouchPhase.Moved });
         game.Frames(1);
         Assert.True(gesture.isScale);
         Assert.Equal(10, gesture.deltaDistance, 3);
+        // Both fingers pause: still pinching, no movement.
+        Host.SetTouches(new Touch { position = new Vector2(0, 0), phase = TouchPhase.Stationary }, new Touch { position = new Vector2(110, 0), phase = TouchPhase.Stationary });
+        game.Frames(1);
+        Assert.True(gesture.isScale && gesture.isEnter);
+        // The first finger lifts; the second, now index 0, drags 3 px and holds still.
+        Host.SetTouches(new Touch { position = new Vector2(0, 0), phase = TouchPhase.Ended }, new Touch { position = new Vector2(110, 0), phase = TouchPhase.Stationary });
+        game.Frames(1);
+        Assert.False(gesture.isScale);
+        Host.SetTouches(new Touch { position = new Vector2(113, 0), phase = TouchPhase.Moved });
+        game.Frames(1);
+        Assert.Equal(new Vector2(3, 0), gesture.deltaMove);
+        Host.SetTouches(new Touch { position = new Vector2(113, 0), phase = TouchPhase.Stationary });
+        game.Frames(1);
+        Assert.Equal(Vector2.zero, gesture.deltaMove);
         Host.SetTouches(new Touch { position = new Vector2(5, 5), phase = TouchPhase.Began });
         game.Frames(1);
         Host.SetTouches(new Touch { position = new Vector2(5, 5), phase = TouchPhase.Ended });

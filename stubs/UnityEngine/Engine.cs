@@ -12,7 +12,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
