@@ -179,7 +179,8 @@ public class Jump : MonoBehaviour {
 	//检测触控
 	void UpdateTouch()
 	{
-		if(InControl&&IsReadyGo)
+		// Input waits while a jump is in flight (isOver false), so a release then cannot start a second one.
+		if(InControl&&IsReadyGo&&isOver)
 		{
 			if(Input.GetMouseButtonDown(0))
 			{

@@ -61,6 +61,18 @@ public class RoundTests : GameTest
     }
 
     [Fact]
+    public void ATapWhileFlyingDoesNotStartASecondJump()
+    {
+        Start();
+        StartRound();
+        Vector3 next = Jump.Instance.NextBox.transform.position;
+        float seconds = (float)System.Math.Round((next.x + next.z) / 8 * 60) / 60;
+        Run("press", "wait " + (seconds - 1f / 60).ToString(System.Globalization.CultureInfo.InvariantCulture), "release", "press", "release", "wait 0.5");
+        Assert.Equal("+2", Text("Canvas/AddText"));
+        Assert.Null(Text("Canvas/GameOverUI/GameOverText"));
+    }
+
+    [Fact]
     public void CentreLandingsScoreTheStreakTwoThenFour()
     {
         Start();
