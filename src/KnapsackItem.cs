@@ -145,8 +145,8 @@ public class KnapsackItem : MonoBehaviour {
         else {
             lifeProcess.gameObject.SetActive(true);
             // With interval c, n points gained and t seconds, this shows (t −
-            // n·c·60)/((n+1)·c·60). Example: c=2, n=1, t=180 gives 60/240 = 25%.
-            lifeProcess.text = (((trainingTime - collecttimes[0] * lifecollect * 60) / ((lifecollect + collecttimes[0] * lifecollect) * 60)) * 100).ToString("f0") + "%";
+            // n·c·60)/(c·60). Example: c=2, n=1, t=180 gives 60/120 = 50%.
+            lifeProcess.text = (((trainingTime - collecttimes[0] * lifecollect * 60) / (lifecollect * 60)) * 100).ToString("f0") + "%";
         }
 
         if (CharData.IceNum >= CharData.MaxIceNum) {
@@ -154,7 +154,7 @@ public class KnapsackItem : MonoBehaviour {
         }
         else {
             iceProcess.gameObject.SetActive(true);
-            iceProcess.text = (((trainingTime - collecttimes[1] * icecollect * 60) / ((icecollect + collecttimes[1] * icecollect) * 60)) * 100).ToString("f0") + "%";
+            iceProcess.text = (((trainingTime - collecttimes[1] * icecollect * 60) / (icecollect * 60)) * 100).ToString("f0") + "%";
         }
 
         if (CharData.FireNum >= CharData.MaxFireNum) {
@@ -162,7 +162,7 @@ public class KnapsackItem : MonoBehaviour {
         }
         else {
             fireProcess.gameObject.SetActive(true);
-            fireProcess.text = (((trainingTime - collecttimes[2] * firecollect * 60) / ((firecollect + collecttimes[2] * firecollect) * 60)) * 100).ToString("f0") + "%";
+            fireProcess.text = (((trainingTime - collecttimes[2] * firecollect * 60) / (firecollect * 60)) * 100).ToString("f0") + "%";
         }
 
         if (CharData.LightningNum >= CharData.MaxLightningNum) {
@@ -170,7 +170,7 @@ public class KnapsackItem : MonoBehaviour {
         }
         else {
             lightningProcess.gameObject.SetActive(true);
-            lightningProcess.text = (((trainingTime - collecttimes[3] * lightningcollect * 60) / ((lightningcollect + collecttimes[3] * lightningcollect) * 60)) * 100).ToString("f0") + "%";
+            lightningProcess.text = (((trainingTime - collecttimes[3] * lightningcollect * 60) / (lightningcollect * 60)) * 100).ToString("f0") + "%";
         }
 
         // Point n+1 arrives at (n+1)·c·60 s. With c=2 that is 120, 240, 360 s, and each stat gains

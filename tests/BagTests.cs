@@ -53,6 +53,14 @@ public class BagTests : GameTest
     }
 
     [Fact]
+    public void ProgressCountsFromTheLastPointGained()
+    {
+        Start(("GameCharacterNum", 1), ("CharacterID1", 1));
+        Run("click TrainButton", "wait 180");
+        Assert.Equal(("2/5", "50%"), (Slots()[0].Property_life.text, Slots()[0].lifeProcess.text));
+    }
+
+    [Fact]
     public void BoostDialogPaysCoinsToDoubleTrainingOrAddAStatPoint()
     {
         StartOwningEmber();
