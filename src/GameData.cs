@@ -206,10 +206,10 @@ public class GameData : MonoBehaviour {
         PlayerPrefs.SetInt("GameCharacterNum", CharacterNum);
         PlayerPrefs.SetInt("CharacterID" + newCharacter.ID, 1);
         KnapsackList.Add(newCharacter);
-        // The loop runs backwards so RemoveAt does not shift an unvisited entry. Every matching
-        // entry is removed.
+        // The loop runs backwards so RemoveAt does not shift an unvisited entry. LackCharacter holds
+        // positions in GameCharacterList, so each is compared by the ID found there.
         for (int i = LackCharacter.Count - 1; i >= 0; i--) {
-            if (LackCharacter[i] == newCharacter.ID) {
+            if (GameCharacterList[LackCharacter[i]].ID == newCharacter.ID) {
                 LackCharacter.RemoveAt(i);
             }
         }
