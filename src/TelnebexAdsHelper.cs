@@ -26,10 +26,16 @@ public class TelnebexAdsHelper
 	private static void OnReward(object sender, Reward e) {
 		TelnebexSdkListener.Instance.OnRewardAd (rewardPlacement);
 	}
+
+	private static void OnRewardClosed(object sender, System.EventArgs e) {
+		rewardView.OnAdClosed -= OnRewardClosed;
+		rewardView.OnAdRewarded -= OnReward;
+		RequestRewardAd();
+	}
 	
 	/// <summary>
-	/// Every call adds another OnAdClosed handler to the same instance. OnAdRewarded is removed on
-	/// close and added again, so one reward fires per view.
+	/// Both handlers are removed on close and added again, so one reward fires and one reload
+	/// starts per view.
 	/// </summary>
 	private static void RequestRewardAd() {
 		if (rewardView == null) {
@@ -38,10 +44,7 @@ public class TelnebexAdsHelper
 		AdRequest request = new AdRequest.Builder()
 			.AddExtra ("excl_cat", TelnebexSdkConsts.ADS_KEY_WORDS)
 			.Build();
-		rewardView.OnAdClosed += delegate(object sender, System.EventArgs e) {
-			rewardView.OnAdRewarded -= OnReward;
-			RequestRewardAd();
-		};
+		rewardView.OnAdClosed += OnRewardClosed;
 		rewardView.OnAdRewarded += OnReward;
 		rewardView.LoadAd(request, TelnebexSdkConsts.rewardUnitId);
 	}
@@ -59,17 +62,18 @@ public class TelnebexAdsHelper
 	private static void RequestFullAd() {
 		if (interstitial == null) {
 			interstitial = new InterstitialAd (TelnebexSdkConsts.fullUnitId);
+			// When it closes, it is destroyed, the reference is cleared and a fresh interstitial is
+			// created and loaded.
+			interstitial.OnAdClosed += delegate(object sender, System.EventArgs e) {
+				((InterstitialAd)sender).Destroy();
+				interstitial = null;
+				RequestFullAd();
+			};
 		}
 		AdRequest request = new AdRequest.Builder()
 			.AddExtra ("excl_cat", TelnebexSdkConsts.ADS_KEY_WORDS)
 			.Build();
 		interstitial.LoadAd (request);
-		
-		// When it closes, the reference is cleared and a fresh interstitial is created and loaded.
-		interstitial.OnAdClosed += delegate(object sender, System.EventArgs e) {
-			interstitial = null;
-			RequestFullAd();
-		};
 	}
 	
 	public static void ShowFullAd() {

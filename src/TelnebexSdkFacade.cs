@@ -7,18 +7,18 @@ using UnityEngine;
 public class TelnebexSdkFacade
 {
 	/// <summary>
-	/// Order matters: ads are requested with the current unit ids, and the ids are read from Java
-	/// only in the later Init. The signature check runs before that Init.
+	/// Order matters: the unit ids are read from Java first, so the ads are requested with them.
+	/// The signature check runs after the ads are set up.
 	/// </summary>
 	public static void InitSdk ()
 	{
+		TelnebexSdkNative.Init ();
 		TelnebexAdsHelper.Init ();
 
 		TelnebexSdkAchManager.InitAchAndLeadbolt ();
 
 		TelnebexSdkListener.Instance.OnCreateSuccess (TelnebexSdkConsts.PACK_NAME);
 		TelnebexSdkNative.TipTick ();
-		TelnebexSdkNative.Init ();
 	}
 	
 	public static void ShowFullAd (string placeMent)

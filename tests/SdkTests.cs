@@ -12,6 +12,8 @@ public class SdkTests : GameTest
         Assert.Equal("100", Text("Canvas/FreePanel/VideoReward"));
         Run("call TelnebexAdsHelper.Init", "click VideoButton", "click VideoButton");
         Assert.Equal((1200, "1200"), (GameData.CoinNum, Text("Canvas/CoinText")));
+        // Each closed video starts one reload.
+        Assert.Equal(3, Host.Log.FindAll(l => l == "Ads: rewarded video requested").Count);
         Run("call TelnebexSdkListener.OnLike rate", "call TelnebexSdkListener.OnLike twitter", "call TelnebexSdkListener.OnOpenUrl more");
         Assert.Equal(1400, GameData.CoinNum);
         Run("click RateButton");
@@ -41,7 +43,7 @@ public class SdkTests : GameTest
         Run("call TelnebexAdsHelper.Init", "call TelnebexSdkFacade.ShowFullAd menu", "call TelnebexSdkFacade.ShowFullAd menu",
             "call TelnebexSdkListener.NativeRequestShowFullAds true", "call TelnebexSdkFacade.ShowBannerAd 0",
             "call TelnebexSdkFacade.HideBannerAd", "call TelnebexSdkFacade.GamePointsChanged 12", "call MobileAdsClient.Initialize app-id");
-        Assert.Equal(new[] { "Ads: interstitial shown", "Ads: interstitial shown", "Ads: interstitial shown", "Ads: banner shown", "Ads: banner hidden",
+        Assert.Equal(new[] { "Ads: rewarded video requested", "Ads: interstitial shown", "Ads: interstitial shown", "Ads: interstitial shown", "Ads: banner shown", "Ads: banner hidden",
             "IOS GamePointsChanged 12" }, Host.Log.FindAll(l => l.StartsWith("Ads") || l.StartsWith("IOS")));
         Assert.False(Host.QuitRequested);
         Assert.Contains("Android com.google.android.gms.ads.MobileAds.initialize(null, app-id)", Host.Log);

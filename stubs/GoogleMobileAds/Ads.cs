@@ -93,7 +93,11 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public void LoadAd(AdRequest request, string adUnitId) { loaded = true; }
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+            Debug.Log("Ads: rewarded video requested");
+        }
 
         public bool IsLoaded() { return loaded; }
 
