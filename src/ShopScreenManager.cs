@@ -81,6 +81,12 @@ public class ShopScreenManager : MonoBehaviour
 			StopCoroutine (showCoroutine);
 			showCoroutine = null;
 		}
+		// Show tweens still running are stopped, so they cannot slide anything back in.
+		ToggleGroup.transform.DOKill ();
+		BagPanel.transform.DOKill ();
+		GemPanel.transform.DOKill ();
+		ShopPanel.transform.DOKill ();
+		BtnBack.transform.DOKill ();
 		// Only the toggle group's tween hides the model, so the model stays visible until the 0.1
 		// s slide finishes.
 		ToggleGroup.transform.DOLocalMoveX (720f, 0.1f).SetEase (Ease.OutQuint).OnComplete (

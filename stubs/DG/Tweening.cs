@@ -1,5 +1,5 @@
 // Replacement for the DG.Tweening (DOTween) library, written here from the game's calls: tweens of
-// scale, position and alpha that the engine stand-in advances each frame.
+// scale, position and alpha that the engine stand-in advances each frame, and killing a target's tweens.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +15,7 @@ namespace DG.Tweening
     // at the end the exact end value is set and OnComplete runs once.
     public class Tweener
     {
+        internal object target;
         internal Action<float> apply;
         internal float duration, elapsed;
         internal Ease ease;
@@ -55,37 +56,40 @@ namespace DG.Tweening
                 }
         }
 
-        static Tweener Start(float duration, Action<float> apply)
+        static Tweener Start(object target, float duration, Action<float> apply)
         {
-            Tweener tween = new Tweener { duration = duration, apply = apply };
+            Tweener tween = new Tweener { target = target, duration = duration, apply = apply };
             tweens.Add(tween);
             return tween;
         }
+
+        // Stops the target's running tweens where they stand, without their OnComplete.
+        public static int DOKill(this Transform target) { return tweens.RemoveAll(t => t.target == target); }
 
         static float Lerp(float from, float to, float t) { return from * (1 - t) + to * t; }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.localScale;
-            return Start(duration, t => target.localScale = new Vector3(Lerp(from.x, endValue, t), Lerp(from.y, endValue, t), Lerp(from.z, endValue, t)));
+            return Start(target, duration, t => target.localScale = new Vector3(Lerp(from.x, endValue, t), Lerp(from.y, endValue, t), Lerp(from.z, endValue, t)));
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
             float from = target.position.x;
-            return Start(duration, t => { Vector3 p = target.position; p.x = Lerp(from, endValue, t); target.position = p; });
+            return Start(target, duration, t => { Vector3 p = target.position; p.x = Lerp(from, endValue, t); target.position = p; });
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             float from = target.localPosition.x;
-            return Start(duration, t => target.localPosition.x = Lerp(from, endValue, t));
+            return Start(target, duration, t => target.localPosition.x = Lerp(from, endValue, t));
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             float from = target.localPosition.y;
-            return Start(duration, t => target.localPosition.y = Lerp(from, endValue, t));
+            return Start(target, duration, t => target.localPosition.y = Lerp(from, endValue, t));
         }
 
         public static Tweener DOFade(this Image target, float endValue, float duration) { return Fade(target, endValue, duration); }
@@ -95,7 +99,7 @@ namespace DG.Tweening
         static Tweener Fade(Graphic target, float endValue, float duration)
         {
             float from = target.color.a;
-            return Start(duration, t => target.color.a = Lerp(from, endValue, t));
+            return Start(target, duration, t => target.color.a = Lerp(from, endValue, t));
         }
     }
 }
