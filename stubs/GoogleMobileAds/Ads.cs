@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (not the plug-in): no ad network here. Loading makes an
-// ad ready; a ready ad shown is watched and closes on the next frame, and then it must be loaded again.
+// ad ready (a rewarded load is logged as a request); a ready ad shown is watched and closes on the
+// next frame, and then it must be loaded again.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
