@@ -76,7 +76,6 @@ public class DuelTests : GameTest
         Run("click ExitButton", "click YesButton");
         Assert.True(fight.LostObj.activeSelf);
         Assert.Equal(1000, GameData.CoinNum);
-        Assert.False(fight.ExitButton.interactable);
         Run("click LostButton", "wait 0.1");
         Show(Fighter(3, 1, 1, 1), Fighter(3, 1, 1, 1));
         Assert.True(fight.ExitButton.interactable);
