@@ -63,7 +63,7 @@ public class Jump : MonoBehaviour {
 	private bool flying = false;
 
 	bool StartPress = false;
-	bool StartRelsease = false;
+	bool StartRelease = false;
 	[HideInInspector]
 	public bool PressState = false;
 
@@ -124,7 +124,7 @@ public class Jump : MonoBehaviour {
 		// same key OutPool builds.
 		for(int i=0;i<AllBox.Length;i++)
 		{
-			GameObject go=GameObject.Instantiate(AllBox[i]) as GameObject;
+			GameObject go=GameObject.Instantiate(AllBox[i]);
 
 			pool.Add(go.name,new List<GameObject>());
 			IntoPool(go);
@@ -155,9 +155,9 @@ public class Jump : MonoBehaviour {
 		Character.GetComponent<Rigidbody>().isKinematic=true;
 
 
-		// NextBox must be null here (as ResumeGameClick leaves it) so CreatNextBox builds from the
+		// NextBox must be null here (as ResumeGameClick leaves it) so CreateNextBox builds from the
 		// start block and does not shift CurrentBox.
-		CreatNextBox();
+		CreateNextBox();
 
 		CurrentScore=0;
 		Score.text=CurrentScore.ToString();
@@ -189,7 +189,7 @@ public class Jump : MonoBehaviour {
 
 			if(Input.GetMouseButtonUp(0))
 			{
-				StartRelsease=true;
+				StartRelease=true;
 				flying=true;
 				Executetime=Presstime;
 				// Charge is capped at 2 seconds, so the longest jump is 8 * 2 = 16 units.
@@ -258,7 +258,7 @@ public class Jump : MonoBehaviour {
 			moveAnimator.SetBool("release",false);
 			StartPress = false;
 		}
-		if(StartRelsease)
+		if(StartRelease)
 		{
 			audioSource.Stop();
 			Character.GetComponent<Rigidbody>().isKinematic=true;
@@ -266,7 +266,7 @@ public class Jump : MonoBehaviour {
 			CurrentBox.GetComponentInChildren<Animator>().SetBool("release",true);
 			moveAnimator.SetBool("press",false);
 			moveAnimator.SetBool("release",true);
-			StartRelsease = false;
+			StartRelease = false;
 		}
 		//执行跳动
 		if(!PressState&&flying)
@@ -328,7 +328,7 @@ public class Jump : MonoBehaviour {
 	}
 
 	//随机产生跳板
-	void CreatNextBox()
+	void CreateNextBox()
 	{
 		if(NextBox!=null)
 		{
@@ -465,15 +465,14 @@ public class Jump : MonoBehaviour {
 	//调用接口
 	public void NextStep()
 	{
-		CreatNextBox();
+		CreateNextBox();
 	}
 
 	//======cash
 
 	void IntoPool(GameObject go)
 	{
-		string strName=go.name;
-		pool[strName].Add(go);
+		pool[go.name].Add(go);
 		go.SetActive(false);
 	}
 	GameObject OutPool(GameObject go,Vector3 position)
