@@ -26,7 +26,7 @@ public class BoxTriggle : MonoBehaviour
 
 	[HideInInspector]
 	public bool
-		isInRnage;//是否在合法范围内
+		isInRange;//是否在合法范围内
 	[HideInInspector]
 	public bool
 		isInCenter;//是否在中心
@@ -68,9 +68,6 @@ public class BoxTriggle : MonoBehaviour
 
 	public bool IsInBox (Transform trans, float TransLength)
 	{
-		bool
-			state = true;
-
 		Vector3
 			v1 = new Vector3 (transform.position.x, 0, transform.position.z);
 		Vector3
@@ -81,9 +78,7 @@ public class BoxTriggle : MonoBehaviour
 
 		// Only horizontal distance counts. Radius 0.5 and TransLength 0.2 still accept a gap of
 		// 0.7.
-		state = dis > radius + TransLength ? false : true;
-
-		return state;
+		return dis <= radius + TransLength;
 
 	}
 
@@ -101,13 +96,13 @@ public class BoxTriggle : MonoBehaviour
 			dis = Vector3.Distance (v1, v2);
 
 		// Distances are on the x/z plane. The centre threshold of 0.1 does not depend on box size.
-		isInRnage = dis < radius;
+		isInRange = dis < radius;
 
 		isInCenter = dis < 0.1f;
 
 		// A landing out of range ends the game even on a forbidden box, because the forbid check
 		// comes after the range check.
-		if (isInRnage) {
+		if (isInRange) {
 
 			if (isForbid) {//禁用这层
 
@@ -184,7 +179,7 @@ public class BoxTriggle : MonoBehaviour
 	{
 		GetComponent<Animator> ().SetBool ("fall", true);
 		StartCoroutine (wait ());
-		isInRnage = false;
+		isInRange = false;
 		OnceReach = false;
 		staytime = 0;
 		IsgetExtraReward = false;
