@@ -3,37 +3,37 @@ using UnityEngine.UI;
 
 public class ColorWatcher : MonoBehaviour
 {
-	private Color lastColor;
-	private Color lastColor2;
+	private Color lastTextColor;
+	private Color lastImageColor;
 
-	private Text img;
-	private Image img2;
+	private Text text;
+	private Image image;
 
 	void Start ()
 	{
-		img = GetComponent<Text> ();
-		// The child Image may be absent, so every use of img2 is null-checked.
-		img2 = GetComponentInChildren<Image> ();
-		lastColor = img.color;
-		if (img2 != null) {
-			lastColor2 = img2.color;
+		text = GetComponent<Text> ();
+		// The child Image may be absent, so every use of image is null-checked.
+		image = GetComponentInChildren<Image> ();
+		lastTextColor = text.color;
+		if (image != null) {
+			lastImageColor = image.color;
 		}
 	}
 
 	void LateUpdate ()
 	{
-		if (img.color != lastColor) {
-			lastColor = img.color;
+		if (text.color != lastTextColor) {
+			lastTextColor = text.color;
 			// Assigning a default colour and then the stored one makes each detected colour change
 			// be set twice.
-			this.img.color = new Color ();
-			this.img.color = lastColor;
+			this.text.color = new Color ();
+			this.text.color = lastTextColor;
 		}
 
-		if (img2 != null && img2.color != lastColor2) {
-			lastColor2 = img2.color;
-			this.img2.color = new Color ();
-			this.img2.color = lastColor2;
+		if (image != null && image.color != lastImageColor) {
+			lastImageColor = image.color;
+			this.image.color = new Color ();
+			this.image.color = lastImageColor;
 		}
 
 	} 
