@@ -19,7 +19,7 @@ public class DialogAcc : MonoBehaviour {
 	/// Index i matches button i; ad IDs 0–3 are training slots and 4–7 are the stat slots.
 	/// </summary>
 	int[] trainingCost={100,100,100,100};
-	int[] buyproperty={100,100,100,100};
+	int[] propertyCost={100,100,100,100};
 
 	string[] WatchVideoID=new string[]{"Training1","Training2","Training3","Training4","Using1","Using2","Using3","Using4"};
     public static DialogAcc Instance;
@@ -51,7 +51,6 @@ public class DialogAcc : MonoBehaviour {
 	public void Show(KnapsackItem item,bool isUsing)
 	{
 		itemobject=item;
-		bool trainingState=item.trainingState;
 
 		gameObject.SetActive(true);
 
@@ -60,7 +59,7 @@ public class DialogAcc : MonoBehaviour {
 
 		// Buttons are locked only when the item is training; otherwise their current interactable
 		// state stays as it is.
-		if(trainingState==true)
+		if(item.trainingState)
 		{
 			SetButtonInteractable();
 		}
@@ -72,7 +71,7 @@ public class DialogAcc : MonoBehaviour {
 		}
 		for(int j=0;j<UsingBuyButton.Length;j++)
 		{
-			UsingBuyButton[j].transform.FindChild("Image/Text").GetComponent<Text>().text=buyproperty[j].ToString();
+			UsingBuyButton[j].transform.FindChild("Image/Text").GetComponent<Text>().text=propertyCost[j].ToString();
 		}
 	}
 
@@ -99,7 +98,7 @@ public class DialogAcc : MonoBehaviour {
 	/// <summary>
 	/// An unknown ID returns 0, so an unmatched callback is treated as the first training slot.
 	/// </summary>
-	int getintBystring(string str)
+	int GetVideoIndex(string str)
 	{
 		int current=0;
 		for (int n = 0; n < WatchVideoID.Length; n++) {
@@ -113,7 +112,7 @@ public class DialogAcc : MonoBehaviour {
 
 	void WatchSuccess(string Id)
 	{
-		  WatchAdID=getintBystring(Id);
+		  WatchAdID=GetVideoIndex(Id);
           if(WatchAdID<4)
 			{
 				itemobject.trainingAccDouble[WatchAdID]=true;
@@ -159,7 +158,7 @@ public class DialogAcc : MonoBehaviour {
 
 		// Adding happens before charging: when the stat is full it is clamped and the method
 		// returns without taking coins.
-		if(GameData.CoinNum>=buyproperty[index]){
+		if(GameData.CoinNum>=propertyCost[index]){
 
 			if(AddProperty(index))
 			{
@@ -167,7 +166,7 @@ public class DialogAcc : MonoBehaviour {
 			   return;
 			}
 
-			GameData.AddCoin(-buyproperty[index]);
+			GameData.AddCoin(-propertyCost[index]);
 
 			GameController.Instance.UpdateBallAndCoin();
 
@@ -184,14 +183,14 @@ public class DialogAcc : MonoBehaviour {
 	/// </summary>
 	bool AddProperty(int index)
 	{
-		bool IsIsFull=false;
+		bool isFull=false;
 		if(index==0)//地穴
 		{
 			itemobject.CharData.LifeNum++;
 			if(itemobject.CharData.LifeNum>itemobject.CharData.MaxLifeNum)
 			{
 				itemobject.CharData.LifeNum=itemobject.CharData.MaxLifeNum;
-			    IsIsFull=true;
+			    isFull=true;
 			}
 
 		}
@@ -201,7 +200,7 @@ public class DialogAcc : MonoBehaviour {
 			if(itemobject.CharData.IceNum>itemobject.CharData.MaxIceNum)
 			{
 				itemobject.CharData.IceNum=itemobject.CharData.MaxIceNum;
-			    IsIsFull=true;
+			    isFull=true;
 			}
 
 		}
@@ -211,7 +210,7 @@ public class DialogAcc : MonoBehaviour {
 			if(itemobject.CharData.FireNum>itemobject.CharData.MaxFireNum)
 			{
 				itemobject.CharData.FireNum=itemobject.CharData.MaxFireNum;
-			    IsIsFull=true;
+			    isFull=true;
 			}
 
 		}
@@ -221,11 +220,11 @@ public class DialogAcc : MonoBehaviour {
 			if(itemobject.CharData.LightningNum>itemobject.CharData.MaxLightningNum)
 			{
 				itemobject.CharData.LightningNum=itemobject.CharData.MaxLightningNum;
-			    IsIsFull=true;
+			    isFull=true;
 			}
 
 		}
-		return IsIsFull;
+		return isFull;
 	}
 
 
