@@ -106,7 +106,7 @@ public class FightMiniGame : MonoBehaviour {
                 if (!selfStruct.isWaitPlayer) {//等待点击操作结束
 
                     SetButtonState(false, false, false);
-                    StartCoroutine(WatitoStartAI());
+                    StartCoroutine(WaitToStartAI());
 
                     mstate = OperatorState.Opponent;
                 } else {
@@ -127,7 +127,7 @@ public class FightMiniGame : MonoBehaviour {
                 break;
 
             case OperatorState.Opponent:
-                // WatitoStartAI set this false before attacking, so true here means the opponent's
+                // WaitToStartAI set this false before attacking, so true here means the opponent's
                 // attack resolved in its tween callback.
                 if (opponentStruct.isWaitPlayer) {
                     // Resets the opponent flag after 0.2 s so the next opponent turn starts from
@@ -167,7 +167,7 @@ public class FightMiniGame : MonoBehaviour {
     /// <summary>
     /// Clears the flag first, because StartAI only attacks while it is false.
     /// </summary>
-    IEnumerator WatitoStartAI() {
+    IEnumerator WaitToStartAI() {
         yield return new WaitForSeconds(0.3f);
         opponentStruct.isWaitPlayer = false;
         StartAI();
