@@ -34,7 +34,7 @@ public class KnapsackItem : MonoBehaviour {
     private int maxlifeNum;
     private int iceNum;
     private int maxiceNum;
-    private int fireNmu;
+    private int fireNum;
     private int maxfireNum;
     private int lightningNum;
     private int maxlightningNum;
@@ -86,7 +86,7 @@ public class KnapsackItem : MonoBehaviour {
                 hour = (int)trainingTime / 3600;																		//计算时间									
                 minute = ((int)trainingTime - hour * 3600) / 60;
                 second = (int)trainingTime - hour * 3600 - minute * 60;
-                TrainTime.text = string.Format("{0:D2}" + ":" + "{1:D2}" + ":" + "{2:D2}", hour, minute, second);		//转化为字符串输出
+                TrainTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", hour, minute, second);		//转化为字符串输出
                 CalTraining();
             }
             else {
@@ -216,8 +216,8 @@ public class KnapsackItem : MonoBehaviour {
     }
 
     //根据角色数据初始化背包预设体
-    public void Initdata(Character data, bool isnull) {														
-        if (isnull) {
+    public void Initdata(Character data, bool isEmptySlot) {														
+        if (isEmptySlot) {
             isempty = true;
             EmptyObj.SetActive(true);
             return;
@@ -232,7 +232,7 @@ public class KnapsackItem : MonoBehaviour {
         maxlifeNum = data.MaxLifeNum;
         iceNum = data.MaxIceNum;
         maxiceNum = data.MaxIceNum;
-        fireNmu = data.FireNum;
+        fireNum = data.FireNum;
         maxfireNum = data.MaxFireNum;
         lightningNum = data.MaxLightningNum;
         maxlightningNum = data.MaxLightningNum;
