@@ -45,7 +45,7 @@ public class Character  {
 	[SerializeField]
 	public int  salePrice      ;
 	[SerializeField]
-	public int  CatchSetp      ;
+	public int  CatchStep      ;
 
 	//训练属性
 	public bool trainingstate;
