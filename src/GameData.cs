@@ -168,7 +168,6 @@ public class GameData : MonoBehaviour {
     public void ReadCharacterData() {
         for (int i = 0; i < GameCharacterList.Count; i++) {
             if (PlayerPrefs.GetInt("CharacterID" + GameCharacterList[i].ID, 0) == 1) {
-                int id = GameCharacterList[i].ID;
                 Character tempc = GameCharacterList[i];
                 tempc.LifeNum = PlayerPrefs.GetInt("CurLife" + tempc.ID, tempc.LifeNum);
                 tempc.IceNum = PlayerPrefs.GetInt("CurIce" + tempc.ID, tempc.IceNum);
