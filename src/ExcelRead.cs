@@ -11,16 +11,16 @@ public class ExcelRead : MonoBehaviour {
     //方法1--打开表格文件，读取其中数据
     public static void OpenExcel(string fileName)
     {
-        TextAsset data1 = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
+        TextAsset data = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
         // Rows are split on \r only. For "a,b\r\nc,d" the second row reads "\nc" until the line
         // below strips it.
-        string[] tempArray = data1.text.Split("\r"[0]); //读取到csv中的\r 换行符
-        AtOpenExcel = new string[tempArray.Length][];
-        for (int i = 0; i < tempArray.Length; i++)
+        string[] rows = data.text.Split("\r"[0]); //读取到csv中的\r 换行符
+        AtOpenExcel = new string[rows.Length][];
+        for (int i = 0; i < rows.Length; i++)
         {
             // Cells are split on every comma, so a quoted cell that holds a comma becomes two
             // cells.
-            AtOpenExcel[i] = tempArray[i].Split(","[0]); //文本中数据以 "," 分割
+            AtOpenExcel[i] = rows[i].Split(","[0]); //文本中数据以 "," 分割
             if (i != 0)
                 AtOpenExcel[i][0] = AtOpenExcel[i][0].Replace("\n", string.Empty); //每行首数据总喜欢带个 \n  要去掉
 
