@@ -21,12 +21,12 @@ public class TelnebexSdkFacade
 		TelnebexSdkNative.TipTick ();
 	}
 	
-	public static void ShowFullAd (string placeMent)
+	public static void ShowFullAd (string placement)
 	{
 		TelnebexAdsHelper.ShowFullAd ();
 	}
 	
-	public static void ShowCrossAd (string placeMent)
+	public static void ShowCrossAd (string placement)
 	{
 	}
 
@@ -35,9 +35,9 @@ public class TelnebexSdkFacade
 		TelnebexSdkNative.ShowEmailSubcribe ();
 	}
 
-	public static void ShowRewardAd (string placeMent)
+	public static void ShowRewardAd (string placement)
 	{
-		TelnebexAdsHelper.ShowReward (placeMent);
+		TelnebexAdsHelper.ShowReward (placement);
 	}
 
 	public static void ShowBannerAd (int position)
